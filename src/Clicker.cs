@@ -49,6 +49,14 @@ public class Clicker : MonoBehaviour {
         LeftDevice = SteamVR_Controller.Input((int)controllerLeft.index);
     }
 
+    void Update () {
+        RaycastHit hit;
+        if ((Input.GetMouseButtonDown(0) || Input.GetMouseButtonDown(1)) && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit) && hit.collider.GetComponent<TargetScript>())
+        {
+            ClickerMain(hit);
+        }
+    }
+
     void AddForceToBag(RaycastHit hit)
     {
         // The bag's Rigidbody is four parents above the hit. The impulse points away from the
