@@ -33,9 +33,7 @@ public class SteamVR_Controller {
 
 public class SteamVR_TrackedObject : MonoBehaviour {
 	public enum EIndex {
-		None = -1,
-		Hmd = 0,
-		Device1,
+		Device1 = 1,
 		Device2
 	}
 
