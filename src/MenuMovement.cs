@@ -59,10 +59,12 @@ public class MenuMovement : MonoBehaviour {
 	public void MoveIn() {
 		SetActiveObjects (true);
 		moveIn = true;
+		moveOut = false;
 	}
 
 	public void MoveOut() {
 		SetActiveObjects (false);
 		moveOut = true;
+		moveIn = false;
 	}
 }

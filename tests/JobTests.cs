@@ -87,6 +87,12 @@ public class JobTests {
 		Assert.Contains ("TrainingsSpeedBestScore: 7", shown);
 		Assert.DoesNotContain ("ChallengesSpeedBestScore", shown);
 		Assert.Equal (GameObject.Find ("ChallengesReference").transform.position, item.position);
+
+		// A move called while the other is under way turns the slide back at once.
+		Play ("select ChallengesTrigger", "select TrainingsTrigger", "wait 0.1");
+		Assert.Equal (GameObject.Find ("ChallengesReference").transform.position, item.position);
+		Play ("select ChallengesTrigger", "wait 0.5", "select TrainingsTrigger", "select ChallengesTrigger", "wait 1");
+		Assert.Equal (new Vector3 (-0.5f, 0.2f, 0), item.position);
 	}
 
 	[Fact]
