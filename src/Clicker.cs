@@ -88,7 +88,7 @@ public class Clicker : MonoBehaviour {
         {
             // lastTarget must be set before spawning so ShowTarget does not pick this target
             // again. The target root is two parents above the collider.
-            FindObjectOfType<TargetRandomer>().lastTarget = hit.collider.transform.parent.parent.transform;
+            FindObjectOfType<TargetRandomer>().lastTarget = hit.collider.transform.parent.parent;
             hit.collider.transform.parent.parent.gameObject.SetActive(false);
 
             AddForceToBag(hit);
@@ -99,7 +99,7 @@ public class Clicker : MonoBehaviour {
         }
         else if (hit.collider.gameObject.GetComponent<TargetScript>().mouseButton == 1 && Input.GetMouseButtonDown(1))
         {
-            FindObjectOfType<TargetRandomer>().lastTarget = hit.collider.transform.parent.parent.transform;
+            FindObjectOfType<TargetRandomer>().lastTarget = hit.collider.transform.parent.parent;
             hit.collider.transform.parent.parent.gameObject.SetActive(false);
 
             AddForceToBag(hit);
@@ -110,7 +110,7 @@ public class Clicker : MonoBehaviour {
         }
         else
         {
-            FindObjectOfType<TargetRandomer>().lastTarget = hit.collider.transform.parent.parent.transform;
+            FindObjectOfType<TargetRandomer>().lastTarget = hit.collider.transform.parent.parent;
             hit.collider.transform.parent.parent.gameObject.SetActive(false);
 
             AddForceToBag(hit);
@@ -130,7 +130,7 @@ public class Clicker : MonoBehaviour {
     {
         if (hand == null)
         {
-            FindObjectOfType<TargetRandomer>().lastTarget = col.transform.parent.parent.transform;
+            FindObjectOfType<TargetRandomer>().lastTarget = col.transform.parent.parent;
             col.transform.parent.parent.gameObject.SetActive(false);
 
             bag.AddForce(new Vector3(-col.transform.localPosition.x * force, 0, -col.transform.localPosition.z * force), ForceMode.Impulse);
@@ -142,7 +142,7 @@ public class Clicker : MonoBehaviour {
             && (uint)hand.transform.parent.parent.parent.GetComponent<SteamVR_TrackedObject>().index == LeftDevice.index 
                 && col.GetComponent<TargetScript>().mouseButton == 0)
         {
-            FindObjectOfType<TargetRandomer>().lastTarget = col.transform.parent.parent.transform;
+            FindObjectOfType<TargetRandomer>().lastTarget = col.transform.parent.parent;
             col.transform.parent.parent.gameObject.SetActive(false);
 
             bag.AddForce(new Vector3(-col.transform.localPosition.x * force, 0 , -col.transform.localPosition.z * force), ForceMode.Impulse);
@@ -160,7 +160,7 @@ public class Clicker : MonoBehaviour {
             && (uint)hand.transform.parent.parent.parent.GetComponent<SteamVR_TrackedObject>().index == RightDevice.index 
                 && col.GetComponent<TargetScript>().mouseButton == 1)
         {
-            FindObjectOfType<TargetRandomer>().lastTarget = col.transform.parent.parent.transform;
+            FindObjectOfType<TargetRandomer>().lastTarget = col.transform.parent.parent;
             col.transform.parent.parent.gameObject.SetActive(false);
 
             bag.AddForce(new Vector3(-col.transform.localPosition.x * force, 0 , -col.transform.localPosition.z * force), ForceMode.Impulse);
@@ -174,7 +174,7 @@ public class Clicker : MonoBehaviour {
         }
         else
         {
-            FindObjectOfType<TargetRandomer>().lastTarget = col.transform.parent.parent.transform;
+            FindObjectOfType<TargetRandomer>().lastTarget = col.transform.parent.parent;
             col.transform.parent.parent.gameObject.SetActive(false);
 
             bag.AddForce(new Vector3(-col.transform.localPosition.x * force, 0 , -col.transform.localPosition.z * force), ForceMode.Impulse);
@@ -190,7 +190,7 @@ public class Clicker : MonoBehaviour {
 
     void SpawnFloatingPointsText(Vector3 position, float points)
     {
-        GameObject floatText = (GameObject) Instantiate(floatingTextPrefab, position, Quaternion.identity);
+        GameObject floatText = Instantiate(floatingTextPrefab, position, Quaternion.identity);
         // The cast truncates toward zero: 145.7 shows "145", -3.5 shows "-3".
         floatText.GetComponent<TextMesh>().text = ((int)points).ToString();
 
@@ -207,7 +207,7 @@ public class Clicker : MonoBehaviour {
 
     void SpawnFloatingInfoText(Vector3 position, HitState hitState, TextMesh pointTextMesh)
     {
-        GameObject floatText = (GameObject)Instantiate(floatingTextPrefab, new Vector3(position.x, position.y + textHeightOffset,position.z), Quaternion.identity);
+        GameObject floatText = Instantiate(floatingTextPrefab, new Vector3(position.x, position.y + textHeightOffset,position.z), Quaternion.identity);
 
         string floatString = string.Empty;
         // OkColor stays in use when no case below matches.

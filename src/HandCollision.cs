@@ -69,7 +69,7 @@ public class HandCollision : MonoBehaviour {
             float amount = Device.velocity.magnitude * 100;
             if (FindObjectOfType<Points>() && FindObjectOfType<Points>().points < amount)
             {
-                FindObjectOfType<Points>().points = (amount);
+                FindObjectOfType<Points>().points = amount;
                 FindObjectOfType<Points>().UpdatePoints();
             }
                 col.collider.GetComponent<DummyScript>().Hit(col, amount);
