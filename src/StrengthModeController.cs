@@ -6,7 +6,7 @@ public class StrengthModeController : MonoBehaviour
     private bool _counting = false;
     public Text scoreText;
 
-    private int _couter = 0;
+    private int _counter = 0;
     private int _score = 0;
 
     public Text bestScore;
@@ -16,7 +16,7 @@ public class StrengthModeController : MonoBehaviour
 
     private void OnEnable()
     {
-        _couter = 0;
+        _counter = 0;
         _counting = false;
         scoreText.text = _score.ToString();
     }
@@ -28,7 +28,7 @@ public class StrengthModeController : MonoBehaviour
     {
         if (!_counting)
         {
-            _couter = 0;
+            _counter = 0;
             _score = (int) points;
             _counting = true;
         }
@@ -41,16 +41,16 @@ public class StrengthModeController : MonoBehaviour
         {
             // Steps 5 per frame and can overshoot: a score of 12 shows 5, 10, 15, then 12 below.
             // Zero or less stops at once.
-            if (_couter < _score)
+            if (_counter < _score)
             {
                 AudioSource.Play();
-                _couter += 5;
-                scoreText.text = _couter.ToString();
+                _counter += 5;
+                scoreText.text = _counter.ToString();
             }
             else
             {
                 StopCounting();
-                _couter = 0;
+                _counter = 0;
                 _counting = false;
                 scoreText.text = _score.ToString();
             }
@@ -61,7 +61,7 @@ public class StrengthModeController : MonoBehaviour
     {
         if (_counting)
         {
-            if (_couter < _score)
+            if (_counter < _score)
             {
                 AudioSource.Play();
             }
